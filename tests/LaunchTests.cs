@@ -1,5 +1,7 @@
+using CharacterLauncher.Classes;
 using CharacterLauncher.Helpers;
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Xunit;
@@ -44,6 +46,26 @@ namespace CharacterLauncher.Tests
 
             var line = Assert.Single(WaitForLaunches(exe, 1));
             Assert.Equal($"{Path.GetDirectoryName(exe)} startbypatcher user:hero pwd:секрет! role:Воин", line);
+        }
+
+        [Fact]
+        public void StartList_StartsEachListedCharacterAndSkipsUnknownKey()
+        {
+            var exe = NewClient();
+            var server = new Server { Name = "Сервер", ElementClientPath = exe };
+            foreach (var name in new[] { "Воин", "Маг", "Жрец" })
+            {
+                server.Characters.Add(new Character { Name = name, Login = "login-" + name, Password = EncryptionHelper.ProtectString("pwd-" + name) });
+            }
+            var list = new LaunchList { Name = "Пати", Items = { "Сервер|Воин", "Сервер|Нет такого", "Сервер|Маг" } };
+
+            ProcessHelper.StartList(list, new List<Server> { server });
+
+            var lines = WaitForLaunches(exe, 2);
+            var folder = Path.GetDirectoryName(exe);
+            Assert.Equal(2, lines.Length);
+            Assert.Contains($"{folder} startbypatcher user:login-Воин pwd:pwd-Воин role:Воин", lines);
+            Assert.Contains($"{folder} startbypatcher user:login-Маг pwd:pwd-Маг role:Маг", lines);
         }
     }
 }

@@ -1,5 +1,8 @@
+using CharacterLauncher.Classes;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 
 namespace CharacterLauncher.Helpers
 {
@@ -16,6 +19,22 @@ namespace CharacterLauncher.Helpers
                 UseShellExecute = false
             };
             Process.Start(startInfo)?.Dispose();
+        }
+
+        // Запускает каждого персонажа списка по ключу "сервер|персонаж"; ключ без совпадения пропускается
+        public static void StartList(LaunchList list, List<Server> servers)
+        {
+            foreach (var key in list.Items)
+            {
+                foreach (var server in servers)
+                {
+                    var c = server.Characters.FirstOrDefault(ch => server.Name + "|" + ch.Name == key);
+                    if (c != null)
+                    {
+                        StartGame(server.ElementClientPath, c.Login, EncryptionHelper.UnprotectString(c.Password), c.Name);
+                    }
+                }
+            }
         }
     }
 }
