@@ -111,7 +111,7 @@ namespace CharacterLauncher
             var server = SelectedServer;
             var c = SelectedCharacter;
             if (server == null || c == null) return;
-            ProcessHelper.StartGame(server.ElementClientPath, c.Login, EncryptionHelper.UnprotectString(c.Password), c.Name);
+            ProcessHelper.StartCharacter(server, c);
         }
 
         private void NewListButton_Click(object sender, RoutedEventArgs e)

@@ -21,6 +21,12 @@ namespace CharacterLauncher.Helpers
             Process.Start(startInfo)?.Dispose();
         }
 
+        // Запуск одного персонажа: имя персонажа - роль
+        public static void StartCharacter(Server server, Character c)
+        {
+            StartGame(server.ElementClientPath, c.Login, EncryptionHelper.UnprotectString(c.Password), c.Name);
+        }
+
         // Запускает каждого персонажа списка по ключу "сервер|персонаж"; ключ без совпадения пропускается
         public static void StartList(LaunchList list, List<Server> servers)
         {
@@ -29,10 +35,7 @@ namespace CharacterLauncher.Helpers
                 foreach (var server in servers)
                 {
                     var c = server.Characters.FirstOrDefault(ch => server.Name + "|" + ch.Name == key);
-                    if (c != null)
-                    {
-                        StartGame(server.ElementClientPath, c.Login, EncryptionHelper.UnprotectString(c.Password), c.Name);
-                    }
+                    if (c != null) StartCharacter(server, c);
                 }
             }
         }
