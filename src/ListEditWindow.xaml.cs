@@ -69,9 +69,9 @@ namespace CharacterLauncher
             var combo = sender as ComboBox;
             var name = combo?.SelectedItem as string;
             if (string.IsNullOrEmpty(name)) return;
-            // Matched by name alone, so if two lists share a name the first one in AllLists is
-            // loaded.
-            var found = AllLists.FirstOrDefault(l => l.Name == name);
+            // Matched by name among the lists the dropdown offers, so another server's list with
+            // the same name is never loaded.
+            var found = AllLists.FirstOrDefault(l => l.Name == name && (string.IsNullOrEmpty(l.ServerId) || l.ServerId == CurrentServer?.Id));
             if (found != null)
             {
                 RefreshAvailableItems(CurrentServer, found);

@@ -127,13 +127,13 @@ namespace CharacterLauncher
             OpenListWindow(server, list);
         }
 
-        // Результат заменяет сохранённый список с тем же именем, иначе добавляется
+        // Результат заменяет сохранённый список с тем же именем (общий или этого сервера), иначе добавляется
         private void OpenListWindow(Server server, LaunchList existing)
         {
             var w = new ListEditWindow(server, Data.Lists, existing) { Owner = this };
             if (w.ShowDialog() != true) return;
 
-            var index = Data.Lists.FindIndex(l => l.Name == w.Result.Name);
+            var index = Data.Lists.FindIndex(l => l.Name == w.Result.Name && (string.IsNullOrEmpty(l.ServerId) || l.ServerId == w.Result.ServerId));
             if (index >= 0) Data.Lists[index] = w.Result;
             else Data.Lists.Add(w.Result);
 
