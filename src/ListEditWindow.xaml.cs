@@ -1,7 +1,6 @@
 using CharacterLauncher.Classes;
 using System;
 using System.Collections.Generic;
-using System.Collections;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -123,7 +122,7 @@ namespace CharacterLauncher
 
             // Reads ticks from the wrappers because the TwoWay binding writes IsSelected back to
             // them.
-            var selected = (AvailableListBox.ItemsSource as System.Collections.Generic.IEnumerable<ItemWrapper>)?
+            var selected = (AvailableListBox.ItemsSource as IEnumerable<ItemWrapper>)?
                 .Where(i => i.IsSelected)
                 .Select(i => i.Key)
                 .ToList() ?? new List<string>();
