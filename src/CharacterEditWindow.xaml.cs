@@ -108,8 +108,7 @@ namespace CharacterLauncher
         private void SaveButton_Click(object sender, RoutedEventArgs e)
         {
             // The server name is fixed at construction; without one Save is refused.
-            var server = SelectedServerName;
-            if (string.IsNullOrEmpty(server))
+            if (string.IsNullOrEmpty(SelectedServerName))
             {
                 MessageBox.Show("Сервер не выбран (выберите сервер на главном окне)");
                 return;
@@ -139,7 +138,6 @@ namespace CharacterLauncher
                 Description = desc
             };
 
-            SelectedServerName = server;
             DialogResult = true;
             Close();
         }
